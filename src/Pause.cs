@@ -38,6 +38,9 @@ public class Pause : MonoBehaviour
 
     public void DoPause()
     {
+        // Pause does not cover an active game-over panel.
+        if (showPanels.gameOverPanel.activeSelf) { return; }
+
         isPaused = true;
         // A time scale of 0 stops time-scaled updates and animations until UnPause.
         Time.timeScale = 0f;            

@@ -166,6 +166,8 @@ public class MenuTests
 
         scene.Frame("PanelsManager.ShowGameOverPanel");
         scene.Frame("Cancel");
+        Assert.Equal(1f, Time.timeScale);
+        scene.Frame("Cancel");
         Assert.Equal(new[] { "tint", "gameOverPanel" }, scene.Shown());
 
         scene.Frame("Pause.BackToMenuButtonClick");
